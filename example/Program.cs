@@ -72,7 +72,7 @@ public static class Scene0
         init.SetActive(true);
     }
 
-    // Kept inactive, so it stays out of the scene until copied.
+    // Starts inactive: a prefab stays so, out of the scene until copied; the player wakes once set up.
     static GameObject Prefab(string name, string tag, bool collider)
     {
         var prefab = new GameObject(name);
