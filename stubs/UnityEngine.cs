@@ -227,7 +227,7 @@ namespace UnityEngine
         {
             var hit = new RaycastHit2D();
             float nearest = float.MaxValue;
-            foreach (var collider in Engine.Live().SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled))
+            foreach (var collider in Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled))
             {
                 float enter = 0, leave = 1;
                 var centre = collider.transform.position;
@@ -278,7 +278,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             time += deltaTime;
-            var behaviours = Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            var behaviours = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (var behaviour in behaviours.Where(b => !b.started))
             {
                 behaviour.started = true;
