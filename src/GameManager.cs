@@ -95,8 +95,9 @@ public class GameManager : MonoBehaviour
             }
             ismove=false;
         }
-        // The exit sits at (rows-2, cols-2), which is (8,8) on the default 10x10 map.
-        if(pos.x==mapManager.rows-2&&pos.y==mapManager.cols-2){
+        // The exit sits at (rows-2, cols-2), which is (8,8) on the default 10x10 map; a player who
+        // starved on the way there does not leave.
+        if(Food>0&&pos.x==mapManager.rows-2&&pos.y==mapManager.cols-2){
             isend=true;
             PlayerPrefs.SetInt("next",1);
             loadscene();

@@ -128,6 +128,16 @@ public class JobTests
     }
 
     [Fact]
+    public void Exit_reached_with_the_last_food_starves_instead()
+    {
+        Keys(new string('s', 86) + "wwwwwwwddddddd");
+        Assert.Equal("你因缺少食物被饿死了...\n存活1天", Shown("EndText"));
+        Engine.Frame(1);
+        Assert.Equal("Day:1", Shown("DayText"));
+        Assert.Equal("Food:100", Shown("FoodText"));
+    }
+
+    [Fact]
     public void Starving_ends_the_game_and_restarts_it_a_second_later()
     {
         Keys("wwwwwwwddddddd" + new string('s', 86));
