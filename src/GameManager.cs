@@ -68,7 +68,8 @@ public class GameManager : MonoBehaviour
     public void ReduceFood(int count){
         Food -= count;
         UpdateFoodText(-count);
-        if(Food<=0){
+        // Only the hit that ends the food starts the death, so several hits in one turn die once.
+        if(Food<=0&&Food+count>0){
             AudioManager.Instance.StopBGMuisc();
             AudioManager.Instance.RandomAudio(dieClip);
             endtext.text="你因缺少食物被饿死了...\n存活"+level+"天";
