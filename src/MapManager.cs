@@ -20,12 +20,10 @@ public class MapManager : MonoBehaviour
     private Transform Map;
     private List<Vector2> nullPosition=new List<Vector2>();
 
-    private void Awake()
-    {
-        // Map is the parent of every spawned tile, which keeps the hierarchy tidy.
-        Map=new GameObject("Map").transform;
-    }
     public void CreatMap(){
+        // Map is the parent of every spawned tile, which keeps the hierarchy tidy; each scene load
+        // destroys the old one, so every map gets its own.
+        Map=new GameObject("Map").transform;
         nullPosition.Clear();
         gameManager=GetComponent<GameManager>();
         for (int i = 0; i < rows; i++)
