@@ -62,11 +62,11 @@ public class MapManager : MonoBehaviour
             newobj.transform.SetParent(Map);
     }
     /// <summary>
-    /// Each used cell is removed so no two objects share a cell; count beyond the free cells would
-    /// index an empty list.
+    /// Each used cell is removed so no two objects share a cell; once none is free, the rest of
+    /// count is not placed.
     /// </summary>
     private void InstanObj(int count,GameObject[] Prefabs){
-        for(int i=0;i<count;i++){
+        for(int i=0;i<count&&nullPosition.Count>0;i++){
             int r=Random.Range(0,Prefabs.Length);
             int p=Random.Range(0,nullPosition.Count);
             Vector2 position=nullPosition[p];
