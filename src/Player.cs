@@ -19,7 +19,7 @@ public class Player : MonoBehaviour
     /// </summary>
     private float restTimer;
     private float restTime=0.5f;
-    private Vector2 targitPos=new Vector2(1,1);
+    private Vector2 targetPos=new Vector2(1,1);
     private Rigidbody2D rigidbody;
     private BoxCollider2D collider2D;
     private Animator animator;
@@ -32,7 +32,7 @@ public class Player : MonoBehaviour
     void Update()
     {
         // Movement runs even after the game ends so the last step still finishes.
-        rigidbody.MovePosition(Vector2.Lerp(transform.position,targitPos,speed*Time.deltaTime));
+        rigidbody.MovePosition(Vector2.Lerp(transform.position,targetPos,speed*Time.deltaTime));
         if(GameManager.Instance.Food<=0||GameManager.Instance.isend){
             return;
         }
@@ -58,7 +58,7 @@ public class Player : MonoBehaviour
             RaycastHit2D hit2D=Physics2D.Linecast(transform.position,transform.position+new Vector3(horizontal,vertical,0));
             collider2D.enabled=true;
             if(hit2D.transform==null){
-                 targitPos+=new Vector2(horizontal,vertical);
+                 targetPos+=new Vector2(horizontal,vertical);
             }
             else{    
                 print(hit2D.collider.name);               
@@ -77,13 +77,13 @@ public class Player : MonoBehaviour
                     GameManager.Instance.AddFood(10);
                     AudioManager.Instance.RandomAudio(food1,food2);
                     Destroy(hit2D.collider.transform.gameObject);
-                    targitPos+=new Vector2(horizontal,vertical);
+                    targetPos+=new Vector2(horizontal,vertical);
                     break;
                     case "soda":
                     GameManager.Instance.AddFood(20);
                     AudioManager.Instance.RandomAudio(soda1,soda2);
                     Destroy(hit2D.collider.transform.gameObject);
-                    targitPos+=new Vector2(horizontal,vertical);
+                    targetPos+=new Vector2(horizontal,vertical);
                     break;
                     case "Enemy":
                     hit2D.collider.SendMessage("Attack");
@@ -91,7 +91,7 @@ public class Player : MonoBehaviour
                 }
             }
             // Enemies get the new target, not the current position, as the player cell.
-            GameManager.Instance.EnemyMove(targitPos);
+            GameManager.Instance.EnemyMove(targetPos);
             restTimer=0;
         }
     }
