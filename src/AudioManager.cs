@@ -24,7 +24,7 @@ public class AudioManager : MonoBehaviour
         audioSource.pitch=pitch;
         audioSource.Play();
     }
-    public void StopBGMuisc(){
+    public void StopBGMusic(){
         audioSource1.Stop();
     }
 }

@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour
         UpdateFoodText(-count);
         // Only the hit that ends the food starts the death, so several hits in one turn die once.
         if(Food<=0&&Food+count>0){
-            AudioManager.Instance.StopBGMuisc();
+            AudioManager.Instance.StopBGMusic();
             AudioManager.Instance.RandomAudio(dieClip);
             endtext.text="你因缺少食物被饿死了...\n存活"+level+"天";
             end.SetActive(true);
