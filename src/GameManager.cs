@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour
 
     private void init(){
         mapManager=GetComponent<MapManager>();
-        mapManager.CreatMap();
+        mapManager.CreateMap();
         foodtext=GameObject.Find("FoodText").GetComponent<Text>();
         // Zero means no delta prefix, just the total.
         UpdateFoodText(0);

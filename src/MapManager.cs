@@ -20,7 +20,7 @@ public class MapManager : MonoBehaviour
     private Transform Map;
     private List<Vector2> nullPosition=new List<Vector2>();
 
-    public void CreatMap(){
+    public void CreateMap(){
         // Map is the parent of every spawned tile, which keeps the hierarchy tidy; each scene load
         // destroys the old one, so every map gets its own.
         Map=new GameObject("Map").transform;
