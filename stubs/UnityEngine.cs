@@ -317,9 +317,3 @@ namespace UnityEngine.UI
 
     public class Image : Component { }
 }
-
-// GameManager names this namespace in a using line and takes nothing from it.
-namespace UnityEngine.SocialPlatforms
-{
-    class Unused { }
-}
