@@ -29,7 +29,7 @@ public class Enemy : MonoBehaviour
 
     void Update()
     {
-        // Lerp factor speed*deltaTime is usually above 1, so the body snaps to targetPos almost at
+        // Lerp factor speed*deltaTime is near or above 1, so the body snaps to targetPos almost at
         // once, e.g. 60*0.016=0.96.
         rigidbody.MovePosition(Vector2.Lerp(transform.position,targetPos,speed*Time.deltaTime));
     }
