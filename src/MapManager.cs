@@ -18,13 +18,13 @@ public class MapManager : MonoBehaviour
     private int maxWallCount=10;
     private GameManager gameManager;
     private Transform Map;
-    private List<Vector2> nullPosition=new List<Vector2>();
+    private List<Vector2> freePositions=new List<Vector2>();
 
     public void CreateMap(){
         // Map is the parent of every spawned tile, which keeps the hierarchy tidy; each scene load
         // destroys the old one, so every map gets its own.
         Map=new GameObject("Map").transform;
-        nullPosition.Clear();
+        freePositions.Clear();
         gameManager=GetComponent<GameManager>();
         for (int i = 0; i < rows; i++)
             {
@@ -46,7 +46,7 @@ public class MapManager : MonoBehaviour
             // the start cell (1,1).
             for(int i=2;i<rows-2;i++){
                 for(int j=2;j<cols-2;j++){
-                    nullPosition.Add(new Vector2(i,j));
+                    freePositions.Add(new Vector2(i,j));
                 }
             }
             // Range on ints excludes the max, hence the +1 to allow 10 walls.
@@ -66,13 +66,13 @@ public class MapManager : MonoBehaviour
     /// count is not placed.
     /// </summary>
     private void InstanObj(int count,GameObject[] Prefabs){
-        for(int i=0;i<count&&nullPosition.Count>0;i++){
+        for(int i=0;i<count&&freePositions.Count>0;i++){
             int r=Random.Range(0,Prefabs.Length);
-            int p=Random.Range(0,nullPosition.Count);
-            Vector2 position=nullPosition[p];
+            int p=Random.Range(0,freePositions.Count);
+            Vector2 position=freePositions[p];
             GameObject obj=Instantiate(Prefabs[r],position,Quaternion.identity);
             obj.transform.SetParent(Map);
-            nullPosition.Remove(position);
+            freePositions.Remove(position);
         }
     }
 }
